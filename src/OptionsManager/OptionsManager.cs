@@ -71,7 +71,7 @@ namespace EldeRio.Util
 			{
 				xmlDocument.Load(inXMLFilename);
 			}
-			catch
+			catch when (!File.Exists(inXMLFilename))
 			{
 			}
 			prefixPath = inPrefixPath;

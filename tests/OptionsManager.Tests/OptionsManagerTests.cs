@@ -45,7 +45,7 @@ namespace EldeRio.Util.Tests
 		}
 
 		[Fact]
-		public void MissingOrUnreadableFileStartsEmptyWithThePrefixAsRoot()
+		public void MissingFileStartsEmptyWithThePrefixAsRootAndBrokenFileIsKept()
 		{
 			string l_missing = Path.Combine(tempDir, "missing.xml");
 			OptionsManager l_options = new OptionsManager(l_missing);
@@ -54,8 +54,10 @@ namespace EldeRio.Util.Tests
 			Assert.True(l_options.SaveToFile());
 			Assert.Equal("abc", new OptionsManager(l_missing).GetString("Name", ""));
 
-			string l_broken = WriteFile("broken.xml", "<Settings><Name>abc</Name><Open></Settings>");
-			Assert.Equal("none", new OptionsManager(l_broken).GetString("Name", "none"));
+			string l_text = "<Settings><Name>abc</Name><Open></Settings>";
+			string l_broken = WriteFile("broken.xml", l_text);
+			Assert.Throws<XmlException>(() => new OptionsManager(l_broken));
+			Assert.Equal(l_text, File.ReadAllText(l_broken));
 			Assert.Equal(new[] { "Name" }, new OptionsManager(l_missing, "").GetChildNodesName("Settings").ToArray());
 		}
 
