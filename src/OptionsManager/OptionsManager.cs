@@ -449,8 +449,7 @@ namespace EldeRio.Util
 			try
 			{
 				inOptionPath = prefixPath + inOptionPath;
-				string l_regex = "/";
-				char[] l_separator = l_regex.ToCharArray();
+				char[] l_separator = "/".ToCharArray();
 
 				// this will control how many node levels are considered after query.
 				string[] l_arrayValues = null;
@@ -569,8 +568,7 @@ namespace EldeRio.Util
 			try
 			{
                 inOptionPath = prefixPath + inOptionPath;
-                string l_regex = "/";
-                char[] l_separator = l_regex.ToCharArray();
+                char[] l_separator = "/".ToCharArray();
 
                 // this will control how many node levels are considered after query.
                 string[] l_arrayValues = null;
@@ -608,8 +606,7 @@ namespace EldeRio.Util
 			try
 			{
 				inOptionPath = prefixPath + inOptionPath;
-				string l_regex = "/";
-				char[] l_separator = l_regex.ToCharArray();
+				char[] l_separator = "/".ToCharArray();
 
 				// this will control how many node levels are considered after query.
 				string[] l_arrayValues = null;
