@@ -9,7 +9,7 @@ namespace EldeRio.Util
 	/// OptionsManager instances are mapping an XML document object as a list of options. Values are accessed using XPath.
 	/// Usually, when constructing an instance of this class, <b>prefixPath</b> is defaulted to <i>Settings/</i>.
 	/// An instance operates on an entire XML document, but it can be configured using <b>PrefixPath</b> property so
-	/// that only a specific portion of the XDocument subtree is considered when querying for values.
+	/// that only a specific portion of the XmlDocument tree is considered when querying for values.
 	/// </summary>
 	/// <example>
 	/// The example presents the queries performed for the following XML document and <b>PrefixPath</b> value <i>//Documents/</i>:
