@@ -97,8 +97,7 @@ namespace EldeRio.Util
             string l_message = defaultValue;
             try
             {
-                System.Xml.XmlNode xmlNode = null;
-                xmlNode = xmlDocument.SelectSingleNode(prefixPath + inPath);
+                XmlNode xmlNode = xmlDocument.SelectSingleNode(prefixPath + inPath);
                 if (xmlNode != null)
                 {
                     // get the value, and replace any \n sequence with NewLine.

@@ -224,8 +224,7 @@ namespace EldeRio.Util
 			XmlNodeList nodeList = null;
 			try
 			{
-				XmlNamespaceManager l_namespaceManager;
-				l_namespaceManager = new XmlNamespaceManager(xmlDocument.NameTable);
+				XmlNamespaceManager l_namespaceManager = new XmlNamespaceManager(xmlDocument.NameTable);
 				l_namespaceManager.AddNamespace(inNamespacePrefix, inNamespaceURI);
 				nodeList = xmlDocument.SelectNodes(prefixPath + inOptionPath, l_namespaceManager);
 			}
@@ -245,8 +244,7 @@ namespace EldeRio.Util
 			ArrayList l_arrayList = new ArrayList();
 			try
 			{
-				XmlNode xmlNode = null;
-				xmlNode = xmlDocument.SelectSingleNode(prefixPath + inOptionPath);
+				XmlNode xmlNode = xmlDocument.SelectSingleNode(prefixPath + inOptionPath);
 
 				if (xmlNode != null)
 				{
@@ -274,8 +272,7 @@ namespace EldeRio.Util
 		{
 			try
 			{
-				XmlNode xmlNode = null;
-				xmlNode = xmlDocument.SelectSingleNode(prefixPath + inOptionPath);
+				XmlNode xmlNode = xmlDocument.SelectSingleNode(prefixPath + inOptionPath);
 				if (xmlNode == null)
 					return defaultValue;
 				return xmlNode.LastChild.Value;
@@ -421,9 +418,7 @@ namespace EldeRio.Util
 		/// <returns>Returns a node at the current level.</returns>
 		private XmlNode GetNodeAtCurrentLevel(XmlNode xmlNode, string nodeName)
 		{
-			XmlNode newNode = null;
-
-			newNode = xmlNode.SelectSingleNode(nodeName);
+			XmlNode newNode = xmlNode.SelectSingleNode(nodeName);
 			if (newNode == null)
 			{
 				newNode = xmlNode.OwnerDocument.CreateElement(nodeName);
