@@ -101,7 +101,7 @@ namespace EldeRio.Util
                 if (xmlNode != null)
                 {
                     // get the value, and replace any \n sequence with NewLine.
-                    l_message = xmlNode.LastChild.Value.Replace("\\n", System.Environment.NewLine);
+                    l_message = xmlNode.LastChild.Value.Replace("\\n", Environment.NewLine);
                 }
             }
             catch

@@ -656,7 +656,7 @@ namespace EldeRio.Util
 			try
 			{
 				XmlTextWriter writer = new XmlTextWriter(filename, System.Text.Encoding.UTF8);
-				writer.Formatting = System.Xml.Formatting.Indented;
+				writer.Formatting = Formatting.Indented;
 				xmlDocument.Save(writer);
 				writer.Close();
 				return true;
@@ -676,7 +676,7 @@ namespace EldeRio.Util
             try
             {
                 XmlTextWriter writer = new XmlTextWriter(stream, System.Text.Encoding.UTF8);
-                writer.Formatting = System.Xml.Formatting.Indented;
+                writer.Formatting = Formatting.Indented;
                 xmlDocument.Save(writer);
                 writer.Flush();
                 return true;
